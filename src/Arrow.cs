@@ -158,9 +158,9 @@ public class Arrow : MonoBehaviour {
 		// When no area contains the current point, the point two steps ahead is checked. If one is
 		// found there, the old area is kept, so a shot crossing a gap is not removed. If none is
 		// found, the shot has left the map.
-		circle = general.CircleWithPoint (transform.position.x, transform.position.y);
+		circle = general.CircleWithPoint (transform.position.x, transform.position.y, 0);
 		if ( circle == null ) {
-			circle = general.CircleWithPoint (transform.position.x + 2 * hspeed, transform.position.y + 2 * vspeed);
+			circle = general.CircleWithPoint (transform.position.x + 2 * hspeed, transform.position.y + 2 * vspeed, 0);
 			if ( circle == null ) {
 				Remove ();
 				return;

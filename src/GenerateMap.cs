@@ -264,10 +264,11 @@ public class GenerateMap : MonoBehaviour
         circleGO.transform.SetParent(thingsGroup.transform);
         Circle circle = circleGO.GetComponent<Circle>();
         general.circles.Add(circle);
-        // The grid cell is taken from the snapped world position, so circlesGrid must already be
-        // allocated large enough for these indices.
-        int tempx = Mathf.RoundToInt(Mathf.Floor(placeInWorld.x / general.circleSizeInNodes));
-        int tempy = Mathf.RoundToInt(Mathf.Floor(placeInWorld.y / general.circleSizeInNodes));
+        // The grid cell is taken from the snapped world position over the circle pitch, as
+        // CircleWithPoint looks it up, so circlesGrid must already be allocated large enough for
+        // these indices.
+        int tempx = Mathf.RoundToInt(Mathf.Floor(placeInWorld.x / (general.circleSizeInNodes + 2 * general.halfConnectionLength)));
+        int tempy = Mathf.RoundToInt(Mathf.Floor(placeInWorld.y / (general.circleSizeInNodes + 2 * general.halfConnectionLength)));
         general.circlesGrid[tempx, tempy] = circle;
         circle.Init(tterrainType, tdifficulty, trichness);
         return circle;

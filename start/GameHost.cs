@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's part: builds the scene, runs frames at the fixed step and turns typed commands into
+/// pointer, button, key and wheel input, or prints the screen. The start program and the tests
+/// both drive the game through it.
+/// </summary>
+public class GameHost {
+	public General general;
+	public ManageUI manageUI;
+	public ManageContent manageContent;
+	public GenerateMap generateMap;
+	public ManageSound manageSound;
+	StringBuilder output = new StringBuilder();
+
+	/// <summary>A fresh scene with the random numbers seeded, after its first frame (the main menu).</summary>
+	public static GameHost Start (int tseed) {
+		Engine.Reset();
+		UnityEngine.Random.InitState(tseed);
+		SceneBuilder.Build();
+		GameHost host = new GameHost();
+		GameObject manager = GameObject.Find("Manager");
+		host.general = manager.GetComponent<General>();
+		host.manageUI = manager.GetComponent<ManageUI>();
+		host.manageContent = manager.GetComponent<ManageContent>();
+		host.generateMap = manager.GetComponent<GenerateMap>();
+		host.manageSound = manager.GetComponent<ManageSound>();
+		host.Frames(1);
+		return host;
+	}
+
+	/// <summary>Runs the command lines and returns what they printed.</summary>
+	public string Do (string lines) {
+		output.Clear();
+		foreach (string line in lines.Split('\n')) {
+			if (Engine.quitRequested) {
+				break;
+			}
+			Run(line.Trim());
+		}
+		return output.ToString();
+	}
+
+	public void Frames (int count) {
+		for (int i = 0; i < count && !Engine.quitRequested; i++) {
+			Engine.Step();
+		}
+	}
+
+	void Print (string text) {
+		output.Append(text).Append('\n');
+	}
+
+	static float Number (string text) {
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	void Run (string line) {
+		if (line == string.Empty || line.StartsWith("#")) {
+			return;
+		}
+		string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string rest = line.Substring(words[0].Length).Trim();
+		switch (words[0].ToLowerInvariant()) {
+		case "press":
+			PressButton(rest, 1);
+			break;
+		case "hover":
+			PressButton(rest, 0);
+			break;
+		case "type":
+			if (manageUI.newGameNameFieldText.gameObject.activeInHierarchy) {
+				manageUI.newGameNameFieldText.text = rest;
+			} else {
+				Print("No name field is shown");
+			}
+			break;
+		case "point":
+			Engine.SetMousePosition(Camera.main.WorldToScreenPoint(new Vector3(Number(words[1]), Number(words[2]), 0)));
+			Frames(1);
+			break;
+		case "pointer":
+			Engine.SetMousePosition(new Vector3(Number(words[1]), Number(words[2]), 0));
+			Frames(1);
+			break;
+		case "click":
+			KeyCode button = Key(words.Length > 1 ? words[1] : "left");
+			Engine.Press(button);
+			Frames(1);
+			Engine.Release(button);
+			Frames(1);
+			break;
+		case "key":
+			Engine.Press(Key(words[1]));
+			Frames(1);
+			Engine.Release(Key(words[1]));
+			Frames(1);
+			break;
+		case "hold":
+			Engine.Press(Key(words[1]));
+			break;
+		case "release":
+			Engine.Release(Key(words[1]));
+			break;
+		case "scroll":
+			Engine.Scroll(Number(words[1]));
+			Frames(1);
+			break;
+		case "wait":
+			Frames(Mathf.RoundToInt(Number(words[1]) / Time.fixedDeltaTime));
+			break;
+		case "screen":
+			PrintScreen();
+			break;
+		case "quit":
+			Application.Quit();
+			Print("Quit");
+			break;
+		default:
+			Print("Unknown command: " + line);
+			break;
+		}
+	}
+
+	static KeyCode Key (string tname) {
+		switch (tname.ToLowerInvariant()) {
+		case "left": return KeyCode.Mouse0;
+		case "right": return KeyCode.Mouse1;
+		case "middle": return KeyCode.Mouse2;
+		case "shift": return KeyCode.LeftShift;
+		case "ctrl": return KeyCode.LeftControl;
+		case "+": return KeyCode.Plus;
+		case "-": return KeyCode.Minus;
+		}
+		if (tname.Length == 1 && char.IsDigit(tname[0])) {
+			return KeyCode.Alpha0 + (tname[0] - '0');
+		}
+		return (KeyCode)Enum.Parse(typeof(KeyCode), tname, true);
+	}
+
+	static string Label (Button tbutton) {
+		Transform textChild = tbutton.transform.Find("Text");
+		Text label = textChild == null ? null : textChild.GetComponent<Text>();
+		return label == null ? tbutton.name : label.text;
+	}
+
+	/// <summary>Moves the pointer onto the shown button with that label and, with click 1, presses it.</summary>
+	void PressButton (string tlabel, int click) {
+		GameObject canvas = GameObject.Find("Canvas");
+		foreach (Button b in canvas.GetComponentsInChildren<Button>()) {
+			if (string.Equals(Label(b), tlabel, StringComparison.OrdinalIgnoreCase)) {
+				Engine.SetMousePosition(b.transform.position);
+				if (click == 1) {
+					if (b.interactable) {
+						b.onClick.Invoke();
+					} else {
+						Print("Button " + tlabel + " can't be used now");
+					}
+				}
+				Frames(1);
+				return;
+			}
+		}
+		Print("No shown button: " + tlabel);
+	}
+
+	static string F (float f) {
+		return f.ToString("0.#", CultureInfo.InvariantCulture);
+	}
+
+	static string Pos (Vector2 v) {
+		return "(" + F(v.x) + ", " + F(v.y) + ")";
+	}
+
+	/// <summary>Prints the shown UI, the player's resources and selection, and what the camera sees.</summary>
+	void PrintScreen () {
+		Print("== Screen at " + F(Time.time) + " s" + (general.isPaused != 0 ? ", paused" : string.Empty) + " ==");
+		PrintUI(GameObject.Find("Canvas").transform, 0);
+		if (general.players.Count > 1 && general.isInMainMenu == 0) {
+			List<string> resources = new List<string>();
+			for (int i = 0; i < manageContent.resourceTypes.Count; i++) {
+				resources.Add(manageContent.resourceTypes[i].name + " " + general.players[1].resources[i]);
+			}
+			Print("Resources: " + string.Join(", ", resources));
+			List<string> selected = new List<string>();
+			foreach (Thing t in manageUI.selectedThings) {
+				selected.Add(ThingName(t));
+			}
+			Print("Selected: " + (selected.Count > 0 ? string.Join(", ", selected) : "nothing"));
+			PrintWorld();
+		}
+		List<string> sounds = new List<string>();
+		foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType<AudioSource>()) {
+			if (a.isPlaying) {
+				sounds.Add(a.clip.name);
+			}
+		}
+		if (sounds.Count > 0) {
+			Print("Sounds: " + string.Join(", ", sounds));
+		}
+	}
+
+	void PrintUI (Transform tparent, int depth) {
+		foreach (Transform child in tparent) {
+			if (!child.gameObject.activeInHierarchy) {
+				continue;
+			}
+			string indent = new string(' ', 2 * depth);
+			Button b = child.GetComponent<Button>();
+			Text text = child.GetComponent<Text>();
+			if (b != null) {
+				Image image = b.image;
+				int greyed = !b.interactable || (image != null && image.color == Color.gray) ? 1 : 0;
+				Print(indent + "[" + Label(b) + "]" + (greyed == 1 ? " (greyed)" : string.Empty)
+					+ (child.GetComponent<MainMenuButtons>() != null && image != null && image.color == manageUI.colorHappyGreen ? " (chosen)" : string.Empty));
+				continue;
+			}
+			if (text != null && text.text != string.Empty) {
+				Print(indent + text.text.Replace("\n", "\n" + indent));
+			}
+			PrintUI(child, depth + 1);
+		}
+	}
+
+	string ThingName (Thing t) {
+		return "#" + general.allThings.IndexOf(t) + " " + t.thingType.name;
+	}
+
+	void PrintWorld () {
+		Camera cam = Camera.main;
+		Vector2 c = cam.transform.position;
+		float h = cam.orthographicSize;
+		float w = h * Screen.width / Screen.height;
+		Rect view = new Rect(c.x - w, c.y - h, 2 * w, 2 * h);
+		Print("Camera at " + Pos(c) + ", view " + F(2 * w) + " x " + F(2 * h));
+		foreach (Circle circle in general.circles) {
+			if (circle != null && view.Contains(circle.currentPos)) {
+				Print("Circle " + general.circles.IndexOf(circle) + " at " + Pos(circle.currentPos) + ": "
+					+ (circle.isDiscovered == 1 ? circle.terrainType.name + ", owner " + circle.owner.name : "in fog")
+					+ (circle == general.playerStartCircle ? ", start" : string.Empty));
+			}
+		}
+		foreach (Thing t in general.allThings) {
+			if (t != null && t.visualGroup.activeSelf && view.Contains(t.currentPos)) {
+				Print("  " + ThingName(t) + " (" + t.player.name + ") at " + Pos(t.currentPos)
+					+ (t.thingType.canBeAttacked == 1 ? " hp " + F(t.hp) + "/" + F(t.thingType.hp) : string.Empty)
+					+ (t.isBoss == 1 ? " BOSS" : string.Empty)
+					+ (t.selectedStatus == 1 ? " selected" : string.Empty));
+			}
+		}
+	}
+}

@@ -1,0 +1,4 @@
+using Xunit;
+
+// The engine stand-in is static (one scene at a time), so the tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
