@@ -73,10 +73,6 @@ public class ManageUI : MonoBehaviour {
 	public int activeMenu;
 	public Vector2 currentMouseWorldPos;
 	public List<Thing> selectedThings = new List<Thing>();
-	/// <summary>
-	/// Index 1 to 9 is the group of that digit key; index 0 is unused.
-	/// </summary>
-	public List<List<Thing>> controlGroups = new List<List<Thing>>();
 	public int activeButtonsGroup;
 	public Thing activeButtonsGroupOwner;
 	/// <summary>
@@ -86,6 +82,10 @@ public class ManageUI : MonoBehaviour {
 	public ThingType buildThingType;
 	public List<CircleBadge> circleBadges = new List<CircleBadge>();
 
+	/// <summary>
+	/// Index 1 to 9 is the group of that digit key; index 0 is unused.
+	/// </summary>
+	private List<List<Thing>> controlGroups = new List<List<Thing>>();
 	private List<CreatedUI> textBubbles = new List<CreatedUI>();
 	private List<CreatedUI> flyingLabels = new List<CreatedUI>();
 	private List<CreatedUI> eventBadges = new List<CreatedUI>();
@@ -217,7 +217,7 @@ public class ManageUI : MonoBehaviour {
 	//Menus and screens
 	//-------------
 
-	public int MenuIsShown () {
+	private int MenuIsShown () {
 		if (startMenu.activeSelf || newGameStep1Menu.activeSelf || newGameStep2Menu.activeSelf
 		    || settingsMenu.activeSelf || inGameMenu.activeSelf || levelFinishedMenu.activeSelf) {
 			return 1;
@@ -807,7 +807,7 @@ public class ManageUI : MonoBehaviour {
 	/// Buys the type at the point when the point is in a circle of players[1]; a wall goes on that
 	/// circle's wall point nearest the point, only if it is free. Returns the new thing or null.
 	/// </summary>
-	public Thing BuyAtPoint (ThingType tthingType, Vector2 point) {
+	private Thing BuyAtPoint (ThingType tthingType, Vector2 point) {
 		Circle tcircle = general.CircleWithPoint(point.x, point.y, 0);
 		if (tcircle == null || tcircle.IsValidForBuyingForPlayer(general.players[1]) != 1) {
 			return null;

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class Orb : MonoBehaviour {
 	public int type;
-	public Thing targetThing;
-	public SpriteRenderer spriteRenderer;
+	private Thing targetThing;
+	private SpriteRenderer spriteRenderer;
 	private Vector3 restingPos;
 
 	void Awake () {

@@ -11,6 +11,8 @@ public class Saving : MonoBehaviour {
 	public int loadingIsInProgress;
 
 	private General general;
+	private List<MainMenuButtons> loadButtons = new List<MainMenuButtons>();
+	private int saveFileExists;
 
 	void Awake () {
 		general = GetComponent<General>();
@@ -18,10 +20,34 @@ public class Saving : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Start runs after every Awake, so the menu buttons have already cleared their disabled flag.
+	/// The Load buttons of the main and the in-game menu; the menu builder names each menu button
+	/// after its label, so both are "LoadButton". Inactive menus are searched too.
 	/// </summary>
 	void Start () {
-		RefreshLoadButtons();
+		List<MainMenuButtons> buttons = new List<MainMenuButtons>(general.manageUI.startMenu.GetComponentsInChildren<MainMenuButtons>(true));
+		buttons.AddRange(general.manageUI.inGameMenu.GetComponentsInChildren<MainMenuButtons>(true));
+		foreach (MainMenuButtons button in buttons) {
+			if (button.gameObject.name == "LoadButton") {
+				loadButtons.Add(button);
+			}
+		}
+		if (File.Exists(SaveFilePath())) {
+			saveFileExists = 1;
+		}
+	}
+
+	/// <summary>
+	/// While no save file exists, the Load buttons do nothing. A menu's buttons wake, and clear
+	/// their disabled flag, only when the menu is first shown, so the flag is set every frame.
+	/// </summary>
+	void Update () {
+		foreach (MainMenuButtons button in loadButtons) {
+			if (saveFileExists == 1) {
+				button.disabled = 0;
+			} else {
+				button.disabled = 1;
+			}
+		}
 	}
 
 	public void Save () {
@@ -34,8 +60,8 @@ public class Saving : MonoBehaviour {
 		}
 		Debug.Log ("Saved: " + SaveFilePath());
 
+		saveFileExists = 1;
 		general.manageAnalytics.LevelSaved();
-		RefreshLoadButtons();
 	}
 
 	/// <summary>
@@ -202,17 +228,6 @@ public class Saving : MonoBehaviour {
 
 	private string SaveFilePath () {
 		return Path.Combine(Application.persistentDataPath, "savedGame.xml");
-	}
-
-	/// <summary>
-	/// While no save file exists, the Load buttons of the main and the in-game menu do nothing.
-	/// </summary>
-	private void RefreshLoadButtons () {
-		int tdisabled = 1;
-		if (File.Exists(SaveFilePath())) {
-			tdisabled = 0;
-		}
-		// TODO: find the Load buttons
 	}
 }
 

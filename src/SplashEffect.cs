@@ -4,8 +4,8 @@ using UnityEngine;
 /// Shows where a splashing arrow hit: a disc of the type's splashRadius that fades out and goes.
 /// </summary>
 public class SplashEffect : MonoBehaviour {
-	public SpriteRenderer spriteRenderer;
-	public float duration;
+	private SpriteRenderer spriteRenderer;
+	private float duration;
 	private float timeLeft;
 
 	void Awake () {

@@ -151,10 +151,20 @@ public class GameHost {
 
 	/// <summary>Moves the pointer onto the shown button with that label and, with click 1, presses it.</summary>
 	void PressButton (string tlabel, int click) {
-		GameObject canvas = GameObject.Find("Canvas");
-		foreach (Button b in canvas.GetComponentsInChildren<Button>()) {
+		List<Button> shown = new List<Button>();
+		foreach (Transform layer in ShownLayers()) {
+			shown.AddRange(layer.GetComponentsInChildren<Button>());
+		}
+		// The last one is drawn on top.
+		shown.Reverse();
+		foreach (Button b in shown) {
 			if (string.Equals(Label(b), tlabel, StringComparison.OrdinalIgnoreCase)) {
 				Engine.SetMousePosition(b.transform.position);
+				// The scene's event trigger: the pointer entering a menu button.
+				MainMenuButtons menuButton = b.GetComponent<MainMenuButtons>();
+				if (menuButton != null) {
+					menuButton.CustomMouseEnter();
+				}
 				if (click == 1) {
 					if (b.interactable) {
 						b.onClick.Invoke();
@@ -180,8 +190,12 @@ public class GameHost {
 	/// <summary>Prints the shown UI, the player's resources and selection, and what the camera sees.</summary>
 	void PrintScreen () {
 		Print("== Screen at " + F(Time.time) + " s" + (general.isPaused != 0 ? ", paused" : string.Empty) + " ==");
-		PrintUI(GameObject.Find("Canvas").transform, 0);
-		if (general.players.Count > 1 && general.isInMainMenu == 0) {
+		List<Transform> layers = ShownLayers();
+		foreach (Transform layer in layers) {
+			PrintUI(layer, 0);
+		}
+		// The world shows behind the in-game UI unless a menu's background covers it.
+		if (general.players.Count > 1 && layers.Contains(manageUI.inGameUI.transform)) {
 			List<string> resources = new List<string>();
 			for (int i = 0; i < manageContent.resourceTypes.Count; i++) {
 				resources.Add(manageContent.resourceTypes[i].name + " " + general.players[1].resources[i]);
@@ -205,24 +219,41 @@ public class GameHost {
 		}
 	}
 
-	void PrintUI (Transform tparent, int depth) {
-		foreach (Transform child in tparent) {
-			if (!child.gameObject.activeInHierarchy) {
-				continue;
+	/// <summary>
+	/// The canvas's shown children, drawn in order: an opaque background image covers those before it.
+	/// </summary>
+	static List<Transform> ShownLayers () {
+		List<Transform> layers = new List<Transform>();
+		foreach (Transform child in GameObject.Find("Canvas").transform) {
+			Image background = child.GetComponent<Image>();
+			if (child.gameObject.activeSelf && background != null && background.color.a >= 1) {
+				layers.Clear();
 			}
-			string indent = new string(' ', 2 * depth);
-			Button b = child.GetComponent<Button>();
-			Text text = child.GetComponent<Text>();
-			if (b != null) {
-				Image image = b.image;
-				int greyed = !b.interactable || (image != null && image.color == Color.gray) ? 1 : 0;
-				Print(indent + "[" + Label(b) + "]" + (greyed == 1 ? " (greyed)" : string.Empty)
-					+ (child.GetComponent<MainMenuButtons>() != null && image != null && image.color == manageUI.colorHappyGreen ? " (chosen)" : string.Empty));
-				continue;
+			if (child.gameObject.activeSelf) {
+				layers.Add(child);
 			}
-			if (text != null && text.text != string.Empty) {
-				Print(indent + text.text.Replace("\n", "\n" + indent));
-			}
+		}
+		return layers;
+	}
+
+	void PrintUI (Transform tobject, int depth) {
+		if (!tobject.gameObject.activeInHierarchy) {
+			return;
+		}
+		string indent = new string(' ', 2 * depth);
+		Button b = tobject.GetComponent<Button>();
+		if (b != null) {
+			Image image = b.image;
+			int greyed = !b.interactable || (image != null && image.color == Color.gray) ? 1 : 0;
+			Print(indent + "[" + Label(b) + "]" + (greyed == 1 ? " (greyed)" : string.Empty)
+				+ (tobject.GetComponent<MainMenuButtons>() != null && image != null && image.color == manageUI.colorHappyGreen ? " (chosen)" : string.Empty));
+			return;
+		}
+		Text text = tobject.GetComponent<Text>();
+		if (text != null && text.text != string.Empty) {
+			Print(indent + text.text.Replace("\n", "\n" + indent));
+		}
+		foreach (Transform child in tobject) {
 			PrintUI(child, depth + 1);
 		}
 	}
