@@ -9,30 +9,11 @@ using Xunit;
 /// </summary>
 public class GameTests {
 
-	/// <summary>Runs the action with the console's error stream (Debug and analytics) captured.</summary>
-	static string Log (Action taction) {
-		TextWriter old = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try {
-			taction();
-		} finally {
-			Console.SetError(old);
-		}
-		return log.ToString();
-	}
-
-	static GameHost NewGame (string tsize) {
-		GameHost host = GameHost.Start(5);
-		host.Do("press New game\npress " + tsize + "\npress Next\npress Start\nwait 0.5");
-		return host;
-	}
-
 	[Fact]
 	public void StartShowsMainMenuAndQuitSendsEvent () {
 		GameHost host = null;
 		string output = null;
-		string log = Log(() => {
+		string log = Drive.Log(() => {
 			host = GameHost.Start(1);
 			output = host.Do("screen\npress Quit");
 		});
@@ -46,7 +27,7 @@ public class GameTests {
 	[Fact]
 	public void NewMapOfEverySizeHasStartAndBoss () {
 		foreach (string size in new string[] { "XXS", "XS", "S", "M", "L", "XL", "XXL" }) {
-			GameHost host = NewGame(size);
+			GameHost host = Drive.NewGame(5, "press " + size + "\n");
 			General general = host.general;
 			Assert.Equal(general.mapSize * general.mapSize, general.circles.Count);
 			Circle start = general.playerStartCircle;
@@ -69,7 +50,7 @@ public class GameTests {
 
 	[Fact]
 	public void CameraPansZoomsAndDragsOnlyOutsideMenus () {
-		GameHost host = NewGame("S");
+		GameHost host = Drive.NewGame(5, "press S\n");
 		Transform cam = Camera.main.transform;
 		Vector3 before = cam.position;
 		host.Do("hold d\nwait 1\nrelease d");
@@ -90,7 +71,7 @@ public class GameTests {
 
 	[Fact]
 	public void SoundsPlayUntilTheSettingSilencesThem () {
-		GameHost host = NewGame("S");
+		GameHost host = Drive.NewGame(5, "press S\n");
 		AudioSource managerSource = host.manageSound.audioSource;
 		host.Do("press Menu");
 		Assert.Equal(host.manageSound.clickSound, managerSource.clip);
@@ -105,8 +86,8 @@ public class GameTests {
 
 	[Fact]
 	public void AnalyticsEventsAreLogged () {
-		string log = Log(() => {
-			GameHost host = NewGame("XS");
+		string log = Drive.Log(() => {
+			GameHost host = Drive.NewGame(5, "press XS\n");
 			host.Do("press Menu\npress Quit");
 		});
 		Assert.Contains("Analytics event: levelStart {user id: standin-", log);
@@ -117,7 +98,7 @@ public class GameTests {
 	[Fact]
 	public void FiveMinutesOnSmallAndLargestMapRunWithoutExceptions () {
 		foreach (string size in new string[] { "S", "XXL" }) {
-			GameHost host = NewGame(size);
+			GameHost host = Drive.NewGame(5, "press " + size + "\n");
 			host.Do("wait 300");
 			Assert.Empty(Engine.exceptions);
 			Assert.True(host.general.levelDuration >= 299);

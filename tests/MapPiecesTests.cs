@@ -8,16 +8,6 @@ using Xunit;
 /// and 12), driven through the start program's GameHost.
 /// </summary>
 public class MapPiecesTests {
-	static GameHost NewGame (int tseed) {
-		GameHost host = GameHost.Start(tseed);
-		host.Do("press New game\npress Next\npress Start\nwait 0.5");
-		return host;
-	}
-
-	static string At (Vector2 v) {
-		return v.x.ToString(CultureInfo.InvariantCulture) + " " + v.y.ToString(CultureInfo.InvariantCulture);
-	}
-
 	/// <summary>A side of the start circle that has a connection, and the circle beyond it.</summary>
 	static int JoinedSide (GameHost host, out Circle neighbour) {
 		Circle start = host.general.playerStartCircle;
@@ -39,13 +29,13 @@ public class MapPiecesTests {
 	// points of the connection.
 	[Fact]
 	public void WorkerWalksThroughTheConnectionIntoAJoinedCircle () {
-		GameHost host = NewGame(1);
+		GameHost host = Drive.NewGame(1);
 		Circle start = host.general.playerStartCircle;
 		int dir = JoinedSide(host, out Circle neighbour);
 		Thing worker = host.general.players[1].things.Find(t => t.thingType.name == "Worker");
 		Vector2 target = neighbour.wallPoints[dir].attackPointInside;
 
-		host.Do("point " + At(worker.currentPos) + "\nclick left\npoint " + At(target) + "\nclick right");
+		host.Do(Drive.Point(worker.currentPos) + "\nclick left\n" + Drive.Point(target) + "\nclick right");
 
 		Assert.Contains(start.wallPoints[dir].attackPointOutside, worker.movementList);
 		Assert.Contains(neighbour.wallPoints[host.general.OppositeDirection(dir)].attackPointOutside, worker.movementList);
@@ -56,14 +46,14 @@ public class MapPiecesTests {
 	// Job 5: a knight ordered past a hostile wall stops at the wall and attacks it.
 	[Fact]
 	public void KnightOrderedPastAHostileWallAttacksIt () {
-		GameHost host = NewGame(1);
+		GameHost host = Drive.NewGame(1);
 		Circle start = host.general.playerStartCircle;
 		int dir = JoinedSide(host, out Circle neighbour);
 		WallPoint facing = neighbour.wallPoints[host.general.OppositeDirection(dir)];
 		Thing wall = host.generateMap.CreateThing(0, 0, host.manageContent.thingTypes[92], neighbour, host.general.players[2], facing, 0);
 		Thing knight = Create(host, 9, start, 1, start.wallPoints[dir].attackPointInside);
 
-		host.Do("point " + At(knight.currentPos) + "\nclick left\npoint " + At(neighbour.wallPoints[dir].attackPointInside) + "\nclick right\nwait 8");
+		host.Do(Drive.Point(knight.currentPos) + "\nclick left\n" + Drive.Point(neighbour.wallPoints[dir].attackPointInside) + "\nclick right\nwait 8");
 
 		Assert.Equal(wall, knight.targetThing);
 		Assert.True(wall.hp < wall.thingType.hp);
@@ -76,7 +66,7 @@ public class MapPiecesTests {
 	// shows splash effects that go, and leaves a corpse that stays.
 	[Fact]
 	public void FightSpendsExtraLivesAndLeavesCorpses () {
-		GameHost host = NewGame(1);
+		GameHost host = Drive.NewGame(1);
 		JoinedSide(host, out Circle field);
 		Thing zombie = Create(host, 5, field, 0, field.currentPos + new Vector2(-2, 2));
 		zombie.GetExtraLives(1, field.currentPos);
@@ -111,7 +101,7 @@ public class MapPiecesTests {
 	// its side's collider under the pointer; a destroyed wall frees its point.
 	[Fact]
 	public void WallsStandOnTheirWallPoints () {
-		GameHost host = NewGame(1);
+		GameHost host = Drive.NewGame(1);
 		host.general.circles.ForEach(c => c.Discover(0));
 		List<Thing> walls = host.general.allThings.FindAll(t => t.thingType.isWall == 1);
 		foreach (Thing wall in walls) {
@@ -125,7 +115,7 @@ public class MapPiecesTests {
 
 		Thing own = walls.Find(t => t.player == host.general.players[1]);
 		WallPoint point = own.wallPoint;
-		host.Do("point " + At(point.currentPos + new Vector2(0.1f, 0.1f)));
+		host.Do(Drive.Point(point.currentPos + new Vector2(0.1f, 0.1f)));
 		Assert.Equal(own, host.manageUI.GetThingUnderMouse());
 		own.DestroySimple(null, 1);
 		Assert.Null(point.thing);
@@ -135,11 +125,11 @@ public class MapPiecesTests {
 	// when their clip ends; the ambient birds loop on the screen until the next game starts.
 	[Fact]
 	public void WorldSoundsGoWhenDoneAndAmbientLoops () {
-		GameHost host = NewGame(1);
+		GameHost host = Drive.NewGame(1);
 		ScreenAudioSource birds = host.manageSound.screenAudioSources.GetComponentInChildren<ScreenAudioSource>();
 		Assert.True(birds.GetComponent<AudioSource>().loop);
 		Vector2 spot = host.general.playerStartCircle.currentPos + new Vector2(-3, 2);
-		host.Do("press Storehouse\npoint " + At(spot) + "\nclick left");
+		host.Do("press Storehouse\n" + Drive.Point(spot) + "\nclick left");
 		WorldAudioSource sound = null;
 		for (int i = 0; i < 1500 && sound == null; i++) {
 			host.Do("wait 0.02");
@@ -161,7 +151,7 @@ public class MapPiecesTests {
 	// reach of the wall, and the facing circles' outside points further apart than AStar's 0.2.
 	[Fact]
 	public void WallPointsAgreeWithTheCircleAreas () {
-		GameHost host = NewGame(2);
+		GameHost host = Drive.NewGame(2);
 		int sides = 0;
 		foreach (Circle c in host.general.circles) {
 			for (int dir = 0; dir < 4; dir++) {
@@ -191,7 +181,7 @@ public class MapPiecesTests {
 	// orbs go with their thing.
 	[Fact]
 	public void CorpsesAndOrbsHideAndGoWithTheirOwners () {
-		GameHost host = NewGame(1);
+		GameHost host = Drive.NewGame(1);
 		JoinedSide(host, out Circle field);
 		DeadThing corpse = host.generateMap.CreateDeadThing(field.currentPos.x, field.currentPos.y, field, host.manageContent.thingTypes[5], null);
 		Thing zombie = Create(host, 5, field, 0, field.currentPos + new Vector2(1, 1));

@@ -56,13 +56,9 @@ public class SavingTests : IDisposable {
 
 	[Fact]
 	public void SaveThenLoadFromInGameAndMainMenuRestoresTheGame () {
-		TextWriter oldError = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try {
-			GameHost host = GameHost.Start(5);
+		string log = Drive.Log(() => {
+			GameHost host = Drive.NewGame(5);
 			General g = host.general;
-			host.Do("press New game\npress Next\npress Start\nwait 1");
 			Vector2 start = g.playerStartCircle.currentPos;
 			Func<float, string> build = dy => "press Storehouse\npoint " + F(start.x + 2) + " " + F(start.y + dy) + "\nclick\n";
 			host.Do(build(1) + "wait 30\npress Menu");
@@ -86,11 +82,9 @@ public class SavingTests : IDisposable {
 			WaitForLoad(host, savedTime);
 			Assert.Equal(saved, State(g));
 			Assert.Empty(Engine.exceptions);
-		} finally {
-			Console.SetError(oldError);
-		}
-		Assert.Contains("Analytics event: levelSaved", log.ToString());
-		Assert.Contains("Analytics event: levelLoaded", log.ToString());
+		});
+		Assert.Contains("Analytics event: levelSaved", log);
+		Assert.Contains("Analytics event: levelLoaded", log);
 	}
 
 	[Fact]

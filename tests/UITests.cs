@@ -13,19 +13,9 @@ using Xunit;
 /// </summary>
 public class UITests {
 
-	static GameHost NewGame (int tseed) {
-		GameHost host = GameHost.Start(tseed);
-		host.Do("press New game\npress Next\npress Start\nwait 0.2");
-		return host;
-	}
-
-	static string Point (Vector2 v) {
-		return "point " + v.x.ToString(CultureInfo.InvariantCulture) + " " + v.y.ToString(CultureInfo.InvariantCulture);
-	}
-
 	/// <summary>Points at the thing where it is now, then runs the lines.</summary>
 	static string At (GameHost host, Thing tthing, string lines) {
-		return host.Do(Point(tthing.currentPos) + "\n" + lines);
+		return host.Do(Drive.Point(tthing.currentPos) + "\n" + lines);
 	}
 
 	static List<Thing> Own (GameHost host, Predicate<Thing> match) {
@@ -39,18 +29,6 @@ public class UITests {
 	/// <summary>A free point of the start circle, away from its things.</summary>
 	static Vector2 FreePoint (GameHost host, float dx, float dy) {
 		return host.general.playerStartCircle.currentPos + new Vector2(dx, dy);
-	}
-
-	static string Log (Action taction) {
-		TextWriter old = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try {
-			taction();
-		} finally {
-			Console.SetError(old);
-		}
-		return log.ToString();
 	}
 
 	[Fact]
@@ -87,7 +65,7 @@ public class UITests {
 
 	[Fact]
 	public void ClickShiftClickAndDoubleClickSelect () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		List<Thing> workers = Own(host, t => t.thingType.isWorker == 1);
 		Thing w1 = workers[0], w2 = workers[1];
 
@@ -107,7 +85,7 @@ public class UITests {
 
 	[Fact]
 	public void HoldingLeftOnAHostileShowsItsDetails () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		Circle start = host.general.playerStartCircle;
 		Thing hostile = start.things.Find(t => t.player != host.general.players[1] && t.visualGroup.activeSelf);
 		string[] details = hostile.GetDetailsString().Split('\n');
@@ -119,7 +97,7 @@ public class UITests {
 
 	[Fact]
 	public void RightClickOrdersHarvestAndMovesToNextCircle () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		Circle start = host.general.playerStartCircle;
 		Thing worker = Own(host, t => t.thingType.isWorker == 1)[0];
 		At(host, worker, "click");
@@ -128,7 +106,7 @@ public class UITests {
 		Assert.Equal(tree, worker.targetThing);
 
 		Circle next = start.connectedCircles.Find(c => c.terrainType.isGround == 1);
-		host.Do(Point(next.currentPos + new Vector2(1, 1)) + "\nclick right");
+		host.Do(Drive.Point(next.currentPos + new Vector2(1, 1)) + "\nclick right");
 		Assert.True(GameObject.Find("MovingHere(Clone)") != null);
 		host.Do("wait 4");
 		Assert.Equal(next, worker.circle);
@@ -136,12 +114,12 @@ public class UITests {
 
 	[Fact]
 	public void BuildStorehouseThenUnlockedWorker () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		General general = host.general;
 		ThingType storehouse = host.manageContent.thingTypes[2];
 		string screen = null;
-		string log = Log(() => {
-			host.Do("press Storehouse\n" + Point(FreePoint(host, 2, 2)) + "\nclick");
+		string log = Drive.Log(() => {
+			host.Do("press Storehouse\n" + Drive.Point(FreePoint(host, 2, 2)) + "\nclick");
 			screen = host.Do("screen");
 		});
 		Assert.Single(Own(host, t => t.thingType == storehouse));
@@ -152,29 +130,29 @@ public class UITests {
 
 		// A worker can be placed again and again until a right click.
 		int workers = Own(host, t => t.thingType.isWorker == 1).Count;
-		host.Do("press Worker\n" + Point(FreePoint(host, -2, 2)) + "\nclick\n" + Point(FreePoint(host, -2, -2)) + "\nclick\nclick right\nclick");
+		host.Do("press Worker\n" + Drive.Point(FreePoint(host, -2, 2)) + "\nclick\n" + Drive.Point(FreePoint(host, -2, -2)) + "\nclick\nclick right\nclick");
 		Assert.Equal(workers + 2, Own(host, t => t.thingType.isWorker == 1).Count);
 		Assert.Empty(Engine.exceptions);
 	}
 
 	[Fact]
 	public void NoBuyOutsideOwnCircleNorWithoutResources () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		General general = host.general;
 		Circle other = general.circles.Find(c => c.owner != general.players[1]);
 		int count = general.allThings.Count;
-		host.Do("press Storehouse\n" + Point(other.currentPos) + "\nclick");
+		host.Do("press Storehouse\n" + Drive.Point(other.currentPos) + "\nclick");
 		Assert.Equal(count, general.allThings.Count);
 
 		general.players[1].resources[0] = 0;
-		Assert.Contains("Storehouse can't be used now", host.Do("wait 0.1\npress Storehouse\n" + Point(FreePoint(host, 2, 2)) + "\nclick"));
+		Assert.Contains("Storehouse can't be used now", host.Do("wait 0.1\npress Storehouse\n" + Drive.Point(FreePoint(host, 2, 2)) + "\nclick"));
 		Assert.Equal(count, general.allThings.Count);
 		Assert.Contains("[Storehouse] (greyed)", host.Do("screen"));
 	}
 
 	[Fact]
 	public void WallShowsItsActionButtons () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		Thing wall = Wall(host);
 		string shown = At(host, wall, "click\nscreen");
 		Assert.Contains("[Back]", shown);
@@ -200,7 +178,7 @@ public class UITests {
 
 	[Fact]
 	public void CartAndBackButtons () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		Circle start = host.general.playerStartCircle;
 		Vector2 free = FreePoint(host, 2, -2);
 		Thing cart = host.generateMap.CreateThing(free.x, free.y, host.manageContent.thingTypes[63], start, host.general.players[1], null, 0);
@@ -215,7 +193,7 @@ public class UITests {
 
 	[Fact]
 	public void UpgradeKeepsControlGroupAndSpeaks () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		Thing wall = Wall(host);
 		Thing worker = Own(host, t => t.thingType.isWorker == 1)[0];
 		At(host, wall, "click\nhold ctrl\nkey 1\nrelease ctrl");
@@ -238,12 +216,12 @@ public class UITests {
 
 	[Fact]
 	public void CircleBadgeShowsOwnerValue () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		Circle start = host.general.playerStartCircle;
 		CircleBadge badge = start.circleBadge;
 		Assert.Equal(host.general.players[1].badge, badge.badgeImage.sprite);
 		Assert.Equal(Mathf.RoundToInt(start.ownerCombinedAIValue).ToString(), badge.textComponent.text);
-		host.Do("press Storehouse\n" + Point(FreePoint(host, 2, 2)) + "\nclick");
+		host.Do("press Storehouse\n" + Drive.Point(FreePoint(host, 2, 2)) + "\nclick");
 		Assert.Equal(Mathf.RoundToInt(start.ownerCombinedAIValue).ToString(), badge.textComponent.text);
 		start.UnDiscover();
 		host.Do("wait 0.1");
@@ -252,7 +230,7 @@ public class UITests {
 
 	[Fact]
 	public void AttackFarFromCameraShowsOneEventBadge () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		General general = host.general;
 		Circle start = general.playerStartCircle;
 		Circle from = start.connectedCircles[0];
@@ -296,7 +274,7 @@ public class UITests {
 
 	[Fact]
 	public void QuitShowsFinishedAndItsButtonsWork () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		string finished = host.Do("press Menu\npress Quit\nscreen");
 		Assert.Contains("Level quitted", finished);
 		Assert.Contains("Circles discovered: ", finished);
@@ -319,7 +297,7 @@ public class UITests {
 
 	[Fact]
 	public void KillingTheBossWins () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		General general = host.general;
 		general.bossCircle.Discover(0);
 		Thing boss = general.allThings.Find(t => t.isBoss == 1);
@@ -332,7 +310,7 @@ public class UITests {
 
 	[Fact]
 	public void LosingEveryCircleLoses () {
-		GameHost host = NewGame(3);
+		GameHost host = Drive.NewGame(3);
 		foreach (Thing t in Own(host, t => true)) {
 			t.DestroySimple(null, 1);
 		}
