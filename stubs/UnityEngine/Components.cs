@@ -70,6 +70,8 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
+		// 0 plays on the screen, 1 from its place in the world; nothing is heard, so it is only kept.
+		public float spatialBlend { get; set; }
 		bool playing;
 		float startTime;
 
