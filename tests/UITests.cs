@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -293,6 +294,19 @@ public class UITests {
 		Assert.Contains("[Load]", host.Do("press Menu\npress Quit\npress Main menu\nscreen"));
 		host.Do("press New game\npress Next\npress Start");
 		Assert.Contains("[Next]", host.Do("press Menu\npress Quit\npress New game\nscreen"));
+	}
+
+	// Job 6: workers bank what they harvest at a storehouse, and each banking shows a flying label.
+	[Fact]
+	public void WorkersBankAtAStorehouseWithAFlyingLabel () {
+		GameHost host = Drive.NewGame(3);
+		host.Do("press Storehouse\n" + Drive.Point(FreePoint(host, 2, 2)) + "\nclick");
+		int banked = 0;
+		for (int i = 0; i < 120 && banked == 0; i++) {
+			banked = Regex.Matches(host.Do("wait 0.5\nscreen"), @"^    \+\d+$", RegexOptions.Multiline).Count;
+		}
+		Assert.True(banked > 0);
+		Assert.True(host.general.players[1].resourcesHarvestedEver.Exists(r => r > 0));
 	}
 
 	[Fact]
