@@ -318,18 +318,9 @@ public class ManageUI : MonoBehaviour {
 	/// since the game that owned them is going away.
 	/// </summary>
 	public void RemoveAllCreatedUI () {
-		foreach (CreatedUI created in textBubbles) {
-			Destroy(created.gameObject);
-		}
-		textBubbles.Clear();
-		foreach (CreatedUI created in flyingLabels) {
-			Destroy(created.gameObject);
-		}
-		flyingLabels.Clear();
-		foreach (CreatedUI created in eventBadges) {
-			Destroy(created.gameObject);
-		}
-		eventBadges.Clear();
+		ClearCreatedUI(textBubbles);
+		ClearCreatedUI(flyingLabels);
+		ClearCreatedUI(eventBadges);
 		foreach (CircleBadge badge in circleBadges) {
 			if (badge != null) {
 				Destroy(badge.gameObject);
@@ -355,6 +346,13 @@ public class ManageUI : MonoBehaviour {
 		}
 		activeButtonsGroupOwner = null;
 		buildThingType = null;
+	}
+
+	private void ClearCreatedUI (List<CreatedUI> tcreated) {
+		foreach (CreatedUI created in tcreated) {
+			Destroy(created.gameObject);
+		}
+		tcreated.Clear();
 	}
 
 	//-------------

@@ -89,17 +89,10 @@ public class GameHost {
 			Frames(1);
 			break;
 		case "click":
-			KeyCode button = Key(words.Length > 1 ? words[1] : "left");
-			Engine.Press(button);
-			Frames(1);
-			Engine.Release(button);
-			Frames(1);
+			Tap(Key(words.Length > 1 ? words[1] : "left"));
 			break;
 		case "key":
-			Engine.Press(Key(words[1]));
-			Frames(1);
-			Engine.Release(Key(words[1]));
-			Frames(1);
+			Tap(Key(words[1]));
 			break;
 		case "hold":
 			Engine.Press(Key(words[1]));
@@ -125,6 +118,14 @@ public class GameHost {
 			Print("Unknown command: " + line);
 			break;
 		}
+	}
+
+	/// <summary>Presses a key or mouse button for one frame and lets it go for the next.</summary>
+	void Tap (KeyCode tkey) {
+		Engine.Press(tkey);
+		Frames(1);
+		Engine.Release(tkey);
+		Frames(1);
 	}
 
 	static KeyCode Key (string tname) {
