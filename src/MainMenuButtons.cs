@@ -109,6 +109,8 @@ public class MainMenuButtons : MonoBehaviour {
 
 	public void NewGameStep1FromLevelFinishedScreen() {
 		manageUI.newGameStep1Menu.SetActive(true);
+		RefreshAllDifficultyButtonsActivity();
+		RefreshAllGameModeButtonsActivity();
 		manageUI.levelFinishedMenu.SetActive(false);
 		manageUI.menuBackImage.SetActive(true);
 	}
@@ -349,8 +351,12 @@ public class MainMenuButtons : MonoBehaviour {
 	public void ToggleSoundSetting () {
 		if (general.soundSetting == 0) {
 			general.soundSetting = 1;
+			if (general.isInMainMenu == 0) {
+				general.manageSound.PlaySoundOnScreen(general.manageSound.ambientBirdsSound, 0.07f, true);
+			}
 		} else {
 			general.soundSetting = 0;
+			general.manageSound.DestroyAllAudioSources();
 		}
 	}
 

@@ -79,9 +79,11 @@ public class GameTests {
 		Assert.Contains("ambientBirdsSound", host.Do("screen"));
 		host.Do("press Settings\npress Sound\npress Back\nwait 2");
 		Assert.False(managerSource.isPlaying);
+		Assert.DoesNotContain("ambientBirdsSound", host.Do("screen"));
 		host.Do("press Continue");
 		Assert.False(managerSource.isPlaying);
 		Assert.Null(host.manageSound.PlaySoundInWorld(host.manageSound.levelUpSound, Vector2.zero));
+		Assert.Contains("ambientBirdsSound", host.Do("press Menu\npress Settings\npress Sound\nscreen"));
 	}
 
 	[Fact]

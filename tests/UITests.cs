@@ -292,8 +292,10 @@ public class UITests {
 		host.Do("press Menu\npress Quit\npress Restart");
 		Assert.Equal(0, host.general.levelFinishResult);
 		Assert.Contains("[Load]", host.Do("press Menu\npress Quit\npress Main menu\nscreen"));
-		host.Do("press New game\npress Next\npress Start");
-		Assert.Contains("[Next]", host.Do("press Menu\npress Quit\npress New game\nscreen"));
+		host.Do("press New game\npress Easy\npress Next\npress Start\npress Menu\npress Quit\npress Harder");
+		string step1 = host.Do("press Menu\npress Quit\npress New game\nscreen");
+		Assert.Contains("[Next]", step1);
+		Assert.Contains("[Normal] (chosen)", step1);
 	}
 
 	// Job 6: workers bank what they harvest at a storehouse, and each banking shows a flying label.
