@@ -292,7 +292,10 @@ public class AStar : MonoBehaviour {
 			p.neighbours.Remove (startPoint);
 		}
 		foreach (APoint p in targetPoint.neighbours) {
-			p.neighbours.Remove (targetPoint);
+			int i = p.neighbours.IndexOf (targetPoint);
+			p.neighbours.RemoveAt (i);
+			p.neighbourDistancesOurSide.RemoveAt (i);
+			p.neighbourDistancesTheirSide.RemoveAt (i);
 		}
 	}
 

@@ -211,23 +211,23 @@ public class Arrow : MonoBehaviour {
 	
 				// Splash only looks at things in the current area and its connected areas, so a
 				// splash radius larger than that neighbourhood is cut short.
-				for (int i = 0; i < circle.things.Count; i++ ) {
-					if ( circle.things[i].ValidForSplashDamage() == 1 || circle.things[i] == targetThing ) {
-						if ( circle.things[i].CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, circle.things[i].currentPos) <= thingType.splashRadius) {
-							ApplyPoisonsAndOthers( circle.things[i] );
+				foreach (Thing tthing in circle.things.ToArray()) {
+					if ( tthing.ValidForSplashDamage() == 1 || tthing == targetThing ) {
+						if ( tthing.CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.splashRadius) {
+							ApplyPoisonsAndOthers( tthing );
 							
-							circle.things[i].TakeDamage(temp, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
+							tthing.TakeDamage(temp, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
 						}
 					}
 				}
 				
 				foreach (Circle tempCircle in circle.connectedCircles) {
-					for (int i = 0; i < tempCircle.things.Count; i++ ) {
-						if ( tempCircle.things[i].ValidForSplashDamage() == 1 || tempCircle.things[i] == targetThing ) {
-							if ( tempCircle.things[i].CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, tempCircle.things[i].currentPos) <= thingType.splashRadius) {
-								ApplyPoisonsAndOthers( tempCircle.things[i] );
+					foreach (Thing tthing in tempCircle.things.ToArray()) {
+						if ( tthing.ValidForSplashDamage() == 1 || tthing == targetThing ) {
+							if ( tthing.CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.splashRadius) {
+								ApplyPoisonsAndOthers( tthing );
 								
-								tempCircle.things[i].TakeDamage(temp, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
+								tthing.TakeDamage(temp, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
 							}
 						}
 					}
@@ -241,19 +241,19 @@ public class Arrow : MonoBehaviour {
 
 			float damage = thingType.damage * Time.deltaTime;
 			
-			for ( int i = 0 ; i < circle.things.Count; i++) {
-				if ( circle.things[i].thingType.effectOnFragger == -1 && circle.things[i].CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, circle.things[i].currentPos) <= thingType.lineAttackRadius) {
-					ApplyPoisonsAndOthers( circle.things[i] );
+			foreach (Thing tthing in circle.things.ToArray()) {
+				if ( tthing.thingType.effectOnFragger == -1 && tthing.CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.lineAttackRadius) {
+					ApplyPoisonsAndOthers( tthing );
 					
-					circle.things[i].TakeDamage( damage, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
+					tthing.TakeDamage( damage, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
 				}
 			}
 			foreach (Circle tempCircle in circle.connectedCircles) {
-				for ( int i = 0 ; i < tempCircle.things.Count; i++) {
-					if ( tempCircle.things[i].thingType.effectOnFragger == -1 && tempCircle.things[i].CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, tempCircle.things[i].currentPos) <= thingType.lineAttackRadius) {
-						ApplyPoisonsAndOthers( tempCircle.things[i] );
+				foreach (Thing tthing in tempCircle.things.ToArray()) {
+					if ( tthing.thingType.effectOnFragger == -1 && tthing.CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.lineAttackRadius) {
+						ApplyPoisonsAndOthers( tthing );
 						
-						tempCircle.things[i].TakeDamage( damage, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance  );
+						tthing.TakeDamage( damage, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance  );
 					}
 				}
 			}

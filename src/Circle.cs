@@ -822,9 +822,9 @@ public class Circle : MonoBehaviour
         var thingTypeIdd = thingTypeId;
         int count;
         if (thisCircle == general.bossCircle)
-            count = Mathf.RoundToInt(Random.Range(minBossCircle, maxBossCircle));
+            count = Mathf.RoundToInt(Random.Range(minBossCircle, maxBossCircle + 1));
         else
-            count = Mathf.RoundToInt(Random.Range(minNormal, maxNormal));
+            count = Mathf.RoundToInt(Random.Range(minNormal, maxNormal + 1));
         
         for (var i = 0; i < count; i++)
         {
@@ -1012,12 +1012,11 @@ public class Circle : MonoBehaviour
     }
     
     /// <summary>
-    /// This indexes the live list while DestroySimple may remove entries, so every other thing can
-    /// be skipped. The two removal methods above collect into a copy first.
+    /// The live list is walked from its end, as DestroySimple removes each thing from it.
     /// </summary>
     public void WipeOutEverything()
     {
-        for (var i = 0; i < things.Count; i++)
+        for (var i = things.Count - 1; i >= 0; i--)
         {
             things[i].DestroySimple(null, 1);
         }

@@ -155,6 +155,7 @@ public class General : MonoBehaviour {
 		levelDuration=0;
 		levelIsFinished = 0;
 		levelFinishResult = 0;
+		certainVictoryDelay = -999;
 		CreatePlayers();
 		LockThingTypes();
 		generateMap.GenerationProcess();

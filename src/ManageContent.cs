@@ -2400,7 +2400,7 @@ public class ManageContent : MonoBehaviour {
 		thingTypes [71].name = "Freezing Ghost";
 		thingTypes [71].description = "Tends to not die";
 		thingTypes [71].sprite = ghostL3Sprite;
-		thingTypes[71].spriteWater = ghostL2SpriteWater;
+		thingTypes[71].spriteWater = ghostL3SpriteWater;
 		thingTypes [71].aiValue = 250;
 		thingTypes [71].isMobile = 1;
 		thingTypes [71].hp = 1000;
@@ -2493,7 +2493,7 @@ public class ManageContent : MonoBehaviour {
 		thingTypes [75].name = "Necromancer";
 		thingTypes [75].description = "Anyone it kill's will become zombie";
 		thingTypes [75].sprite = necroMancerL2Sprite;
-		thingTypes[75].spriteWater = necroTowerL2SpriteWater;
+		thingTypes[75].spriteWater = necroMancerL2SpriteWater;
 		thingTypes [75].aiValue = 600;
 		thingTypes [75].isMobile = 1;
 		thingTypes [75].hp = 900;
@@ -2518,7 +2518,7 @@ public class ManageContent : MonoBehaviour {
 		thingTypes [76].name = "Master Necromancer";
 		thingTypes [76].description = "Anyone it kill's will become zombie";
 		thingTypes [76].sprite = necroMancerL3Sprite;
-		thingTypes[76].spriteWater = necroTowerL3SpriteWater;
+		thingTypes[76].spriteWater = necroMancerL3SpriteWater;
 		thingTypes [76].aiValue = 1000;
 		thingTypes [76].isMobile = 1;
 		thingTypes [76].hp = 1000;
@@ -3062,7 +3062,7 @@ public class ManageContent : MonoBehaviour {
 		// Ultimate Archery Range
 		thingTypes [99].name = "Ultimate Archery Range";
 		thingTypes [99].sprite = archeryRangeL3Sprite;
-		thingTypes [99].spriteWater = archerL3SpriteWater;
+		thingTypes [99].spriteWater = archeryRangeL3SpriteWater;
 
 		thingTypes [99].nonMobileAnimation = "Static";
 		thingTypes [99].aiValue = 2000;
@@ -3237,7 +3237,7 @@ public class ManageContent : MonoBehaviour {
 		// Goblin Pit
 		thingTypes [106].name = "Goblin Pit";
 		thingTypes [106].sprite = goblinHoleL2Sprite;
-		thingTypes[106].spriteWater = goblinL2SpriteWater;
+		thingTypes[106].spriteWater = goblinHoleL2SpriteWater;
 		thingTypes [106].canHaveShadow = 0;
 		thingTypes [106].sortOrderOffSet = 100;
 		thingTypes [106].nonMobileAnimation = "Static";

@@ -1110,11 +1110,11 @@ public class Thing : MonoBehaviour {
 	}
 	public void MoveToRandomNearbyPoint(){
 		//pick a random point one square away
-		float randX = 0;
-		float randY = 0;
+		float randX = currentPos.x;
+		float randY = currentPos.y;
 		// Loops until at least one offset is non-zero, so the chosen point always differs from the
 		// current position by up to one unit per axis.
-		while(randX == 0 && randY == 0){
+		while(randX == currentPos.x && randY == currentPos.y){
 			randX = currentPos.x + Mathf.RoundToInt(Random.Range(-1.0f, 1.0f));
 			randY = currentPos.y + Mathf.RoundToInt(Random.Range(-1.0f, 1.0f));
 		}
@@ -1494,24 +1494,24 @@ public class Thing : MonoBehaviour {
 					ApplyPoisonAndOthersToAThing(targetThing);
 					targetThing.TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
 				}else{//splash melee
-					for(int i=0; i < circle.things.Count; i++){
+					foreach(Thing tthing in circle.things.ToArray()){
 						// Things with a fragger effect are skipped by splash unless they are the
 						// main target, so area hits do not set off those effects by accident.
-						if(circle.things[i].ValidForSplashDamage() == 1 || circle.things[i] == targetThing){
-							if(circle.things[i].CanBeFoughtByPlayer(player) == 1
-							   && Vector2.Distance(currentPos, circle.things[i].currentPos) <= thingType.splashRadius){
-								ApplyPoisonAndOthersToAThing(circle.things[i]);
-								circle.things[i].TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
+						if(tthing.ValidForSplashDamage() == 1 || tthing == targetThing){
+							if(tthing.CanBeFoughtByPlayer(player) == 1
+							   && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.splashRadius){
+								ApplyPoisonAndOthersToAThing(tthing);
+								tthing.TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
 							}
 						}
 					}
 					foreach(Circle tcircle in circle.connectedCircles){//also in other connected circles
-						for(int i=0; i<tcircle.things.Count; i++){
-							if(tcircle.things[i].ValidForSplashDamage() == 1 || tcircle.things[i] == targetThing){
-								if(tcircle.things[i].CanBeFoughtByPlayer(player) == 1
-								   && Vector2.Distance(currentPos, tcircle.things[i].currentPos) <= thingType.splashRadius){
-									ApplyPoisonAndOthersToAThing(tcircle.things[i]);
-									tcircle.things[i].TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
+						foreach(Thing tthing in tcircle.things.ToArray()){
+							if(tthing.ValidForSplashDamage() == 1 || tthing == targetThing){
+								if(tthing.CanBeFoughtByPlayer(player) == 1
+								   && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.splashRadius){
+									ApplyPoisonAndOthersToAThing(tthing);
+									tthing.TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
 								}
 							}
 						}
@@ -1585,22 +1585,22 @@ public class Thing : MonoBehaviour {
 			coolDown = thingType.coolDown;
 			int damage = thingType.damage;
 			PlaySound(manageSound.hitSounds[Mathf.RoundToInt(Random.Range(0, manageSound.hitSounds.Count - 1))]);
-			for(int i=0; i < circle.things.Count; i++){
-				if(circle.things[i].ValidForSplashDamage() == 1 || circle.things[i] == targetThing){
-					if(circle.things[i].CanBeFoughtByPlayer(player) == 1
-					   && Vector2.Distance(currentPos, circle.things[i].currentPos) <= thingType.splashRadius){
-						ApplyPoisonAndOthersToAThing(circle.things[i]);
-						circle.things[i].TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
+			foreach(Thing tthing in circle.things.ToArray()){
+				if(tthing.ValidForSplashDamage() == 1 || tthing == targetThing){
+					if(tthing.CanBeFoughtByPlayer(player) == 1
+					   && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.splashRadius){
+						ApplyPoisonAndOthersToAThing(tthing);
+						tthing.TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
 					}
 				}
 			}
 			foreach(Circle tcircle in circle.connectedCircles){//also in other connected circles
-				for(int i=0; i<tcircle.things.Count; i++){
-					if(tcircle.things[i].ValidForSplashDamage() == 1 || tcircle.things[i] == targetThing){
-						if(tcircle.things[i].CanBeFoughtByPlayer(player) == 1
-						   && Vector2.Distance(currentPos, tcircle.things[i].currentPos) <= thingType.splashRadius){
-							ApplyPoisonAndOthersToAThing(tcircle.things[i]);
-							tcircle.things[i].TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
+				foreach(Thing tthing in tcircle.things.ToArray()){
+					if(tthing.ValidForSplashDamage() == 1 || tthing == targetThing){
+						if(tthing.CanBeFoughtByPlayer(player) == 1
+						   && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.splashRadius){
+							ApplyPoisonAndOthersToAThing(tthing);
+							tthing.TakeDamage(damage, thing, 0, 0, currentPos, thingType.knockBackDistance);
 						}
 					}
 				}
@@ -1611,7 +1611,7 @@ public class Thing : MonoBehaviour {
 	void WorkWithoutTarget(){
 		if(thingType.noTargetSpawnThingTypes.Count > 0){
 			//remove from lists and prepare thingtype to create
-			for(int i=0; i<noTargetSpawnedThings.Count; i++){
+			for(int i=noTargetSpawnedThings.Count - 1; i>=0; i--){
 				if(noTargetSpawnedThings[i] == null){
 					noTargetSpawnedThings.RemoveAt(i);
 				}else if(noTargetSpawnedThings[i].circle != circle){
@@ -1862,8 +1862,8 @@ public class Thing : MonoBehaviour {
 			}
 		}
 		// Code after the destroy still runs on this thing this frame; Unity destroys the object
-		// only at the end of the frame.
-		if(hp <= 0){
+		// only at the end of the frame, so only the hit that takes hp to 0 or below destroys it.
+		if(hp <= 0 && hp + tamount > 0){
 			if(dealingThing != null){
 				dealingThing.GainXp(thingType.xpForFrag);
 			}
@@ -1920,7 +1920,7 @@ public class Thing : MonoBehaviour {
 		// Knockback is scaled down by the terrain; with speedFactor 0.75 the scale is 1 - 0.25^1.5
 		// = 0.875, and at speedFactor 1 or above it stays 1.
 		float knockbackDistance = (thingType.beingKnockbackedFactor * baseDistance) *
-				Mathf.Min(1, 1 - Mathf.Pow(1 - circle.terrainType.speedFactor, 1.5f));
+				Mathf.Min(1, 1 - Mathf.Pow(Mathf.Max(0, 1 - circle.terrainType.speedFactor), 1.5f));
 		knockBackTargetPos = currentPos + (dirVector / dirVector.magnitude) * knockbackDistance;
 		// The distance is halved until the target lies inside the circle and in the same area, so
 		// a wall is never crossed; at 0.05 or less the thing stays in place.
@@ -2207,10 +2207,9 @@ public class Thing : MonoBehaviour {
 		foreach(Thing tthing in tcircle.things){
 			if(tthing.player == player){
 				if(tthing.thingType.groupId == thingType.rallyToMeGroupId){
-					// This checks the rallying thing's own flag, not the ally's, and clears the
-					// rallying thing's own target.
-					if(ignoreTargetSeekingUntilStop == 0){
-						ResetTargetThing();
+					// Allies already moving under such a call keep it.
+					if(tthing.ignoreTargetSeekingUntilStop == 0){
+						tthing.ResetTargetThing();
 						tthing.MoveToThing(thing);
 						tthing.ignoreTargetSeekingUntilStop = 1;
 					}

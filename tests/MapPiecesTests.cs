@@ -39,6 +39,11 @@ public class MapPiecesTests {
 
 		Assert.Contains(start.wallPoints[dir].attackPointOutside, worker.movementList);
 		Assert.Contains(neighbour.wallPoints[host.general.OppositeDirection(dir)].attackPointOutside, worker.movementList);
+		// The search's temporary target leaves no distance behind in the points it was linked to.
+		foreach (WallPoint w in neighbour.wallPoints) {
+			APoint p = host.general.aStar.FindAPointWithPos(w.attackPointInside);
+			Assert.Equal(p.neighbours.Count, p.neighbourDistancesOurSide.Count);
+		}
 		host.Do("wait 15");
 		Assert.Equal(neighbour, worker.circle);
 	}
@@ -95,6 +100,38 @@ public class MapPiecesTests {
 		DeadThing corpse = field.deadThings.Find(d => Vector3.Distance(d.transform.position, fell) < 0.2f);
 		Assert.Equal("DeadThing", corpse.tag);
 		Assert.True(corpse.visual.activeInHierarchy);
+	}
+
+	// Job 6: a thing hit twice in one frame dies once, a wiped circle keeps none of its things, and
+	// a killing splash reaches every thing in its radius.
+	[Fact]
+	public void KillingHitsCountOnceAndSplashReachesAll () {
+		GameHost host = Drive.NewGame(1);
+		JoinedSide(host, out Circle field);
+		Player monsters = host.general.players[0];
+		Thing zombie = Create(host, 5, field, 0, field.currentPos + new Vector2(-2, 2));
+		int zombies = monsters.thingsOfType[5];
+		int corpses = field.deadThings.Count;
+		zombie.hp = 1;
+		zombie.TakeDamage(5, null, 0, 1, Vector2.zero, 0);
+		zombie.TakeDamage(5, null, 0, 1, Vector2.zero, 0);
+		Assert.Equal(zombies - 1, monsters.thingsOfType[5]);
+		Assert.Equal(corpses + 1, field.deadThings.Count);
+
+		field.WipeOutEverything();
+		Assert.Empty(field.things);
+		Thing golem = Create(host, 6, field, 1, field.currentPos);
+		List<Thing> near = new List<Thing>();
+		foreach (Vector2 offset in new Vector2[] { new Vector2(1.1f, 0), new Vector2(-1.1f, 0), new Vector2(0, -1.1f) }) {
+			Thing dummy = Create(host, 40, field, 0, field.currentPos + offset);
+			dummy.hp = 1;
+			near.Add(dummy);
+		}
+		host.Do(Drive.Point(golem.currentPos) + "\nclick left\n" + Drive.Point(near[0].currentPos) + "\nclick right");
+		for (int i = 0; i < 500 && near.TrueForAll(t => t != null); i++) {
+			host.Do("wait 0.02");
+		}
+		Assert.All(near, t => Assert.True(t == null));
 	}
 
 	// Job 7: the start circle's four walls and the AI's walls stand on their wall points, each with

@@ -98,7 +98,7 @@ public class UITests {
 
 	[Fact]
 	public void RightClickOrdersHarvestAndMovesToNextCircle () {
-		GameHost host = Drive.NewGame(3);
+		GameHost host = Drive.NewGame(2);
 		Circle start = host.general.playerStartCircle;
 		Thing worker = Own(host, t => t.thingType.isWorker == 1)[0];
 		At(host, worker, "click");
@@ -317,6 +317,11 @@ public class UITests {
 		General general = host.general;
 		general.bossCircle.Discover(0);
 		Thing boss = general.allThings.Find(t => t.isBoss == 1);
+		boss.DestroyDetailed(general.players[1], null, 1, 1);
+		// A restart before the victory's delay runs out starts a game that is not won.
+		Assert.DoesNotContain("Victory!", host.Do("press Menu\npress Quit\npress Restart\nwait 2.5\nscreen"));
+		general.bossCircle.Discover(0);
+		boss = general.allThings.Find(t => t.isBoss == 1);
 		boss.DestroyDetailed(general.players[1], null, 1, 1);
 		string shown = host.Do("wait 2.5\nscreen");
 		Assert.Contains("Victory!", shown);
