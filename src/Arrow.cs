@@ -284,8 +284,8 @@ public class Arrow : MonoBehaviour {
 			wasTransportingThing.JumpToPoint( currentPos );
 			
 			// Units of players[1] are always shown again; other units only when their area is
-			// discovered. The object casts compare references.
-			if ( (object)wasTransportingThing.player == (object)general.players[1] || wasTransportingThing.circle.isDiscovered == 1) {
+			// discovered.
+			if ( wasTransportingThing.player == general.players[1] || wasTransportingThing.circle.isDiscovered == 1) {
 				wasTransportingThing.ShowVisual();
 			}
 		}

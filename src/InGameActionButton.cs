@@ -267,9 +267,9 @@ public class InGameActionButton : MonoBehaviour {
 			// Un-Build always refunds a flat 300 of each of the first three resources, whatever
 			// the thing cost to build.
 			List<int> pricesDestroy = new List<int>();
-			pricesDestroy.Add((int)(300)); //wood
-			pricesDestroy.Add((int)(300)); //food
-			pricesDestroy.Add((int)(300)); //gold
+			pricesDestroy.Add(300); //wood
+			pricesDestroy.Add(300); //food
+			pricesDestroy.Add(300); //gold
 			general.players[1].resources[0] += pricesDestroy[0];  //wood
 			general.players[1].resources[1] += pricesDestroy[1];  //food
 			// This adds pricesDestroy[1]. Every entry is 300, so the amount equals

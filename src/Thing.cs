@@ -107,14 +107,14 @@ public class Thing : MonoBehaviour {
 	public int certainPosIsSet;
 
 	void Awake(){
-		manager = (GameObject)GameObject.Find("Manager");
+		manager = GameObject.Find("Manager");
 		thing = GetComponent<Thing> ();
 		audioSource = GetComponent<AudioSource> ();
-		manageContent = (ManageContent)manager.GetComponent<ManageContent>();
-		generateMap = (GenerateMap)manager.GetComponent<GenerateMap>();
-		general = (General)manager.GetComponent<General>();
-		manageUI = (ManageUI)manager.GetComponent<ManageUI>();
-		manageSound = (ManageSound)manager.GetComponent<ManageSound>();
+		manageContent = manager.GetComponent<ManageContent>();
+		generateMap = manager.GetComponent<GenerateMap>();
+		general = manager.GetComponent<General>();
+		manageUI = manager.GetComponent<ManageUI>();
+		manageSound = manager.GetComponent<ManageSound>();
 		visualGroup = transform.FindChild("VisualGroup").gameObject;
 		visual = visualGroup.transform.FindChild("Visual").gameObject;
 		shadow = visualGroup.transform.FindChild("Shadow").gameObject;
@@ -913,7 +913,7 @@ public class Thing : MonoBehaviour {
 							// The owner of the destroyed thing receives half the loot using
 							// integer division before rounding; a loot of 5 gives 5 to the fragger
 							// and 2 to the owner.
-							int enemyGain = Mathf.RoundToInt((float)(gain / 2));
+							int enemyGain = Mathf.RoundToInt(gain / 2);
 							fraggingPlayer.resources[i] += gain;
 							player.resources[i] += enemyGain;
 							if(fraggingPlayer == general.players[1]){
