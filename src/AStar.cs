@@ -55,7 +55,7 @@ public class AStar : MonoBehaviour {
 		foreach (APoint p in this.aPoints) {
 			// Points match within 0.2 units, so points closer together than that would be taken
 			// for one another.
-			if (((p.currentPos - tpos)).magnitude < 0.2f) {
+			if ((p.currentPos - tpos).magnitude < 0.2f) {
 				return p;
 			}
 		}
@@ -94,14 +94,12 @@ public class AStar : MonoBehaviour {
 			p = this.FindAPointWithPos (tpoint.wallpoint.attackPointInside);
 			tDist = Vector2.Distance (tpoint.currentPos, p.currentPos);
 			tpoint.AddNeighbour (p, tDist, 0);
-			Vector2 p2;
 			// Outer points link to the facing outer point of the neighbouring zone; the distance
 			// is split half in each zone so each half can be scaled by its own terrain speed.
 			Circle c2 = tpoint.circle.ConnectedCircleInDirection (tpoint.wallpoint.circleAreaToSplit);
 			WallPoint w2 = c2.wallPoints [this.general.OppositeDirection (tpoint.wallpoint.circleAreaToSplit)];
 
-			p2 = w2.attackPointOutside;
-			p = this.FindAPointWithPos (p2);
+			p = this.FindAPointWithPos (w2.attackPointOutside);
 			tDist = Vector2.Distance (tpoint.currentPos, p.currentPos);
 			tpoint.AddNeighbour (p, 0.5f * tDist, 0.5f * tDist);
 		}
@@ -131,12 +129,10 @@ public class AStar : MonoBehaviour {
 			tDist = Vector2.Distance (tpoint.currentPos, p.currentPos);
 			tpoint.AddNeighbour (p, tDist, 0);
 
-			Vector2 p2;
 			Circle c2 = tpoint.circle.ConnectedCircleInDirection (ourWallPoint.circleAreaToSplit);
 			WallPoint w2 = c2.wallPoints [this.general.OppositeDirection (ourWallPoint.circleAreaToSplit)];
 
-			p2 = w2.attackPointOutside;
-			p = this.FindAPointWithPos (p2);
+			p = this.FindAPointWithPos (w2.attackPointOutside);
 			tDist = Vector2.Distance (tpoint.currentPos, p.currentPos);
 			// Only a quarter of the gap is charged on this side, so leaving through the exit costs
 			// less than the straight distance.

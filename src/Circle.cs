@@ -819,7 +819,6 @@ public class Circle : MonoBehaviour
         if (Random.value < oddsToNotAppear && thisCircle != general.bossCircle)
             return 0;
         
-        var thingTypeIdd = thingTypeId;
         int count;
         if (thisCircle == general.bossCircle)
             count = Mathf.RoundToInt(Random.Range(minBossCircle, maxBossCircle + 1));
@@ -828,11 +827,11 @@ public class Circle : MonoBehaviour
         
         for (var i = 0; i < count; i++)
         {
-            if (aiValueBudget >= manageContent.thingTypes[thingTypeIdd].aiValue)
+            if (aiValueBudget >= manageContent.thingTypes[thingTypeId].aiValue)
             {
-                generateMap.CreateThing(transform.position.x, transform.position.y, manageContent.thingTypes[thingTypeIdd], thisCircle, general.players[playerId], w, 0);
-                aiValueBudget -= manageContent.thingTypes[thingTypeIdd].aiValue;
-                aiValueSpent += manageContent.thingTypes[thingTypeIdd].aiValue;
+                generateMap.CreateThing(transform.position.x, transform.position.y, manageContent.thingTypes[thingTypeId], thisCircle, general.players[playerId], w, 0);
+                aiValueBudget -= manageContent.thingTypes[thingTypeId].aiValue;
+                aiValueSpent += manageContent.thingTypes[thingTypeId].aiValue;
             }
         }
 
@@ -1159,7 +1158,7 @@ public class Circle : MonoBehaviour
 
     public WallPoint WallPointClosestToPoint(float xx, float yy)
     {
-        var closestDist = 9.999999e+6f;
+        var closestDist = 9999999f;
         float dist;
         var p = new Vector2(xx, yy);
         WallPoint wallPoint = null;
@@ -1183,7 +1182,6 @@ public class Circle : MonoBehaviour
     public int AreaWithPoint(float xx, float yy, int errorIfNotFound)
     {
         var p = new Vector2(xx, yy);
-        var p3 = new Vector3(xx, yy, 0);
 
         for (var i = 0; i < connectedCircleRects.Count; i++)
         {

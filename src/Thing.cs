@@ -1221,9 +1221,8 @@ public class Thing : MonoBehaviour {
 			//stop movement if has one
 			UnSetCertainPos();
 			movementList.Clear();
-			List<Vector2> tempPath = new List<Vector2>(path);
-			for(int i=0; i<tempPath.Count; i++){
-				movementList.Add(tempPath[i]);
+			for(int i=0; i<path.Count; i++){
+				movementList.Add(path[i]);
 			}
 			movementList.Add(finalPoint);
 		}
