@@ -193,7 +193,7 @@ public class AStar : MonoBehaviour {
 
 
 		float newF;
-		int searchMethod = 0;
+		int pathFound = 0;
 		while (errorTimer > 0) {
 			errorTimer--;
 			APoint cPoint = this.BestOpenListPoint ();
@@ -226,20 +226,20 @@ public class AStar : MonoBehaviour {
 				}
 			}
 			if (this.closedList.Contains (targetPoint)) {
-				searchMethod = 1;
+				pathFound = 1;
 				break;
 			}
 			if (this.openList.Count <= 0) {
 				
 				Debug.Log ("Didnt find path because openlist is empty");
-				searchMethod = 0;
+				pathFound = 0;
 				break;
 			}
 
 
 
 		}
-		if (searchMethod == 0) {
+		if (pathFound == 0) {
 			Debug.Log ("Astar didn't find path. Errortimer: " + errorTimer);
 			// The temporary links must be removed on every exit, or later searches would run
 			// through old start and target points.

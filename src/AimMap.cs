@@ -15,7 +15,7 @@ public class AimMap
 	private int radius;
 	public bool[,] oneCircleWalls;
 	public bool[,] walls;
-	public List<bool[,]> ms = new List<bool[,]>();
+	public List<bool[,]> maps = new List<bool[,]>();
 	private float errorTimerX;
 	private float speed;
 
@@ -79,19 +79,19 @@ public class AimMap
 		}
 
 		int n = 0;
-		this.ms.Add (new bool[this.size,this.size]);
+		this.maps.Add (new bool[this.size,this.size]);
 		for (int i = 0; i < this.size; i++) {
 			for (int k = 0; k < this.size; k++) {
 				// Map 0 aims at the zone to the right (x offset 12), and map 1 at the zone above
 				// (y offset 12).
-				this.ms [n] [i, k] = this.CanAim (x, y, n, this.size + i, k);
+				this.maps [n] [i, k] = this.CanAim (x, y, n, this.size + i, k);
 			}
 		}
 		n = 1;
-		this.ms.Add (new bool[this.size,this.size]);
+		this.maps.Add (new bool[this.size,this.size]);
 		for (int i = 0; i < this.size; i++) {
 			for (int k = 0; k < this.size; k++) {
-				this.ms [n] [i, k] = this.CanAim (x, y, n, i, this.size + k);
+				this.maps [n] [i, k] = this.CanAim (x, y, n, i, this.size + k);
 			}
 		}
 

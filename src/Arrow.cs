@@ -82,10 +82,10 @@ public class Arrow : MonoBehaviour {
 		
 		// Scatter grows linearly with distance: accuracyLack 0.1 at distance 20 gives up to ±2 on
 		// each axis. The power of 1 leaves the value unchanged.
-		float temp = Mathf.Pow (thingType.accuracyLack * Vector2.Distance(currentPos, new Vector2(x,y)),1);
+		float scatter = Mathf.Pow (thingType.accuracyLack * Vector2.Distance(currentPos, new Vector2(x,y)),1);
 		
-		x += Random.Range (-temp,temp);
-		y += Random.Range (-temp,temp);
+		x += Random.Range (-scatter,scatter);
+		y += Random.Range (-scatter,scatter);
 		
 		targetPos = new Vector2 (x, y);
 		realSpeed = thingType.arrowSpeed;
@@ -180,7 +180,7 @@ public class Arrow : MonoBehaviour {
 		}
 		// A hit happens when the target point is within one step, so a shot never passes over it.
 		if ( Vector2.Distance (currentPos, targetPos) <= realSpeed ) {
-			int temp = thingType.damage;
+			int damage = thingType.damage;
 
 			// IF NOT SPLASH:
 			
@@ -196,7 +196,7 @@ public class Arrow : MonoBehaviour {
 					
 					// The knockback origin is one step behind the current position, along the
 					// flight direction.
-					targetThing.TakeDamage(temp, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
+					targetThing.TakeDamage(damage, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
 				}
 			}
 			else {
@@ -216,7 +216,7 @@ public class Arrow : MonoBehaviour {
 						if ( tthing.CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.splashRadius) {
 							ApplyPoisonsAndOthers( tthing );
 							
-							tthing.TakeDamage(temp, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
+							tthing.TakeDamage(damage, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
 						}
 					}
 				}
@@ -227,7 +227,7 @@ public class Arrow : MonoBehaviour {
 							if ( tthing.CanBeFoughtByPlayer(player) == 1 && Vector2.Distance(currentPos, tthing.currentPos) <= thingType.splashRadius) {
 								ApplyPoisonsAndOthers( tthing );
 								
-								tthing.TakeDamage(temp, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
+								tthing.TakeDamage(damage, shootingThing, 0, 0, currentPos - realSpeed * unitVector, thingType.knockBackDistance );
 							}
 						}
 					}

@@ -79,8 +79,8 @@ public class CameraMoves : MonoBehaviour {
 		// Scales the sky relative to a 1920-pixel reference on the larger screen side.
 		skyTransMultiplier = Mathf.Max(Screen.width, Screen.height) / 1920f;
 		
-		float temp2 = 0.5f * general.cameraDistance * skyTransMultiplier ;
-		skyTrans.localScale = new Vector3(temp2, temp2, 1);
+		float skyScale = 0.5f * general.cameraDistance * skyTransMultiplier ;
+		skyTrans.localScale = new Vector3(skyScale, skyScale, 1);
 		
 		
 	}

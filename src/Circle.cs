@@ -1314,12 +1314,12 @@ public class Circle : MonoBehaviour
         reservationsValidNodes.Clear();
         // Cells are 0.5 units wide. Adding 0.3 before the 0.5*x step tests a point slightly past
         // each cell's midpoint.
-        var halfGridSize = 0.3f;
+        var cellOffset = 0.3f;
         for (var x = 0; x < reservationsGridSize; x++)
         {
             for (var y = 0; y < reservationsGridSize; y++)
             {
-                if (PointIsInCircle(halfGridSize + lowerLeftCornerPos.x + 0.5f * x, halfGridSize + lowerLeftCornerPos.y + 0.5f * y, 0.5f) <= 0)
+                if (PointIsInCircle(cellOffset + lowerLeftCornerPos.x + 0.5f * x, cellOffset + lowerLeftCornerPos.y + 0.5f * y, 0.5f) <= 0)
                 {
                     reservations[x, y] = 9999f;
                 }

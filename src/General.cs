@@ -223,17 +223,17 @@ public class General : MonoBehaviour {
 		// Maps a world coordinate to a grid cell: cells are
 		// circleSizeInNodes+2*halfConnectionLength wide and centered on multiples of that width.
 		// With 10 and 0.5, x=16 gives (5.5+16)/11 = 1.95, so column 1.
-		float xxx = (0.5f*circleSizeInNodes+1.0f*halfConnectionLength+xx)/(circleSizeInNodes+2*halfConnectionLength);
-		float yyy = (0.5f*circleSizeInNodes+1.0f*halfConnectionLength+yy)/(circleSizeInNodes+2*halfConnectionLength);
-		int xxxx =  Mathf.RoundToInt(Mathf.Floor(xxx));
-		int yyyy =  Mathf.RoundToInt(Mathf.Floor(yyy));
+		float gridPosX = (0.5f*circleSizeInNodes+1.0f*halfConnectionLength+xx)/(circleSizeInNodes+2*halfConnectionLength);
+		float gridPosY = (0.5f*circleSizeInNodes+1.0f*halfConnectionLength+yy)/(circleSizeInNodes+2*halfConnectionLength);
+		int gridX =  Mathf.RoundToInt(Mathf.Floor(gridPosX));
+		int gridY =  Mathf.RoundToInt(Mathf.Floor(gridPosY));
 		
 		// The upper bound is mapSize inclusive; circlesGrid allows up to maxMapSize.
-		if (xxxx < 0 || yyyy < 0 || xxxx > mapSize || yyyy > mapSize) {
+		if (gridX < 0 || gridY < 0 || gridX > mapSize || gridY > mapSize) {
 			return null;
 		}
 
-		Circle t = circlesGrid[xxxx,yyyy];
+		Circle t = circlesGrid[gridX,gridY];
 		if (t == null) {
 			return null;
 		}
@@ -666,11 +666,11 @@ public class General : MonoBehaviour {
 	/// null.
 	/// </summary>
 	private void GetAimMaps () {
-		int maxMapSize2 = 12;
-		aimMaps = new AimMap[maxMapSize2+1,maxMapSize2+1];
+		int aimMapsSize = 12;
+		aimMaps = new AimMap[aimMapsSize+1,aimMapsSize+1];
 
-		for (int X = 0; X < maxMapSize2; X++) {
-			for (int Y = 0; Y < maxMapSize2; Y++) {
+		for (int X = 0; X < aimMapsSize; X++) {
+			for (int Y = 0; Y < aimMapsSize; Y++) {
 				aimMaps[X, Y] = new AimMap(X,Y);
 			}
 		}

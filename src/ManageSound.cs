@@ -82,11 +82,11 @@ public class ManageSound : MonoBehaviour
         // Sits at z 0 on the map plane.
         Vector3 posV3 = new Vector3(posV2.x, posV2.y, 0);
 
-        GameObject prefSource = Instantiate(prefWorldAudioSource, posV3, Quaternion.identity) as GameObject;
+        GameObject sourceGO = Instantiate(prefWorldAudioSource, posV3, Quaternion.identity) as GameObject;
         // Parented under one object so the world sources stay grouped in the hierarchy.
-        prefSource.transform.SetParent(worldAudioSources.transform);
+        sourceGO.transform.SetParent(worldAudioSources.transform);
 
-        WorldAudioSource worldSource = prefSource.GetComponent<WorldAudioSource>();
+        WorldAudioSource worldSource = sourceGO.GetComponent<WorldAudioSource>();
         worldSource.PlaySound(clip);
         return worldSource;
     }
@@ -102,9 +102,9 @@ public class ManageSound : MonoBehaviour
         // position.
         Vector3 posV3 = Vector3.zero;
 
-        GameObject prefSource = Instantiate(prefScreenAudioSource, posV3, Quaternion.identity) as GameObject;
-        prefSource.transform.SetParent(screenAudioSources.transform);
-        ScreenAudioSource screenSource = prefSource.GetComponent<ScreenAudioSource>();
+        GameObject sourceGO = Instantiate(prefScreenAudioSource, posV3, Quaternion.identity) as GameObject;
+        sourceGO.transform.SetParent(screenAudioSources.transform);
+        ScreenAudioSource screenSource = sourceGO.GetComponent<ScreenAudioSource>();
         screenSource.PlaySound(clip, volume, loop);
 
         return screenSource;

@@ -978,9 +978,9 @@ public class Thing : MonoBehaviour {
 		if(thing1.circle != thing2.circle){
 			return 0;
 		}
-		Vector2 thing1POs = new Vector2(thing1.transform.position.x + offX, thing1.transform.position.y + offY);
+		Vector2 thing1Pos = new Vector2(thing1.transform.position.x + offX, thing1.transform.position.y + offY);
 		Vector2 thing2Pos = new Vector2(thing2.transform.position.x, thing2.transform.position.y);
-		if(Vector2.Distance(thing1POs, thing2Pos) > 1){
+		if(Vector2.Distance(thing1Pos, thing2Pos) > 1){
 			return 0;
 		}
 		if(thing1 == thing2){
@@ -992,9 +992,9 @@ public class Thing : MonoBehaviour {
 		if(thing1.circle != thing2.circle){
 			return 0;
 		}
-		Vector2 thing1POs = new Vector2(xx, yy);
+		Vector2 thing1Pos = new Vector2(xx, yy);
 		Vector2 thing2Pos = new Vector2(thing2.transform.position.x, thing2.transform.position.y);
-		if(Vector2.Distance(thing1POs, thing2Pos) > 1){
+		if(Vector2.Distance(thing1Pos, thing2Pos) > 1){
 			return 0;
 		}
 		if(thing1 == thing2){
@@ -1791,9 +1791,9 @@ public class Thing : MonoBehaviour {
     //---------
 	public Arrow CreateArrow(float offX, float offY, Thing shootingThing, Thing wasTransportingThing){
 		Vector3 pos = new Vector3(transform.position.x + offX, transform.position.y + offY, 0);
-		GameObject testin = Instantiate(prefArrow, pos, Quaternion.identity) as GameObject;
-		testin.transform.SetParent(generateMap.thingsGroup.transform);
-		Arrow arrow = testin.GetComponent<Arrow>();
+		GameObject arrowGO = Instantiate(prefArrow, pos, Quaternion.identity) as GameObject;
+		arrowGO.transform.SetParent(generateMap.thingsGroup.transform);
+		Arrow arrow = arrowGO.GetComponent<Arrow>();
 		arrow.Init(thingType, circle, player, targetThing, shootingThing, wasTransportingThing);
 		if(!general.arrows.Contains(arrow)){
 			general.arrows.Add(arrow);
