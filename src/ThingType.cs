@@ -257,7 +257,7 @@ public class ThingType
     public int locked;
     public List<ThingType> unlockRequirements = new List<ThingType>();
     /// <summary>
-    /// Prices appear to line up by index with resource types.
+    /// Prices line up by index with resource types.
     /// </summary>
     public List<int> prices = new List<int>();
 
